@@ -714,7 +714,7 @@ namespace GtoMove
                                 napeli = 1;
                             }
                         }
-                    } while (qq >= roti2 && qq > roti1);
+                    } while (napeli == 0);
                     if (searadius == 1)
                     {
                         searadius++;
@@ -908,7 +908,7 @@ namespace GtoMove
                 {
                     stat_max_feed = fval;
                 }
-                if (fval <= stat_min_feed && fval > 0.0f)
+                if ((fval <= stat_min_feed || stat_min_feed == 0.0f) && fval > 0.0f)
                 {
                     stat_min_feed = fval;
                 }
@@ -921,6 +921,7 @@ namespace GtoMove
             gcodylabel.Text = "Y= " + yy.ToString("0.00") + " [mm]";
             gcodzlabel.Text = "Z= " + zz.ToString("0.00") + " [mm]";
             gcodslabel.Text = "S= " + ss.ToString("0.00") + " ";
+            gcode_shpind = ss != 0;
             if (ff != 0)
             {
                 gcode_feed = ff;
@@ -1670,7 +1671,7 @@ namespace GtoMove
             indx = indx + 1;
             int cyc = indx;
             int out_num = 1;
-            do
+            while (cyc < reda.Length - 1)
             {
                 out_num++;
                 if (reda.Substring(cyc, 1) == " " || reda.Substring(cyc, 1) == null)
@@ -1679,7 +1680,7 @@ namespace GtoMove
                     cyc = reda.Length;
                 }
                 cyc++;
-            } while (cyc < reda.Length - 1);
+            }
             reda = reda.Remove(indx, out_num);
             String val_str = val.ToString();
             reda = reda.Insert(indx, val_str + " ");
@@ -2131,7 +2132,7 @@ namespace GtoMove
                 File.Delete(fName);
                 fileOut = new StreamWriter(File.Open(fName, FileMode.CreateNew, FileAccess.Write));
             }
-            int cyc = 1;
+            int cyc = 0;
             String zdanie;
             do
             {
@@ -2153,10 +2154,10 @@ namespace GtoMove
             String reda;
             float val;
             int xindex, yindex;
-            int niii = 1;
+            int niii = 0;
             do
             {
-                reda = dataGridView.Rows[niii].Cells[1].Value.ToString();
+                reda = Convert.ToString(dataGridView.Rows[niii].Cells[1].Value);
                 xindex = reda.IndexOf("X");
                 if (xindex != -1)
                 {
@@ -2167,7 +2168,7 @@ namespace GtoMove
                         dataGridView.Rows[niii].Cells[1].Value = reda;
                     }
                 }
-                reda = dataGridView.Rows[niii].Cells[1].Value.ToString();
+                reda = Convert.ToString(dataGridView.Rows[niii].Cells[1].Value);
                 yindex = reda.IndexOf("Y");
                 if (yindex != -1)
                 {
