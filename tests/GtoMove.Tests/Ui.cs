@@ -86,7 +86,7 @@ namespace GtoMove.Tests
             {
                 if (next != null) Answer(next);
                 Find<ComboBox>(dialog, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                Find<Button>(dialog, b => b.Text == "Open" || b.Text == "Save" || b.Text == "&Open" || b.Text == "&Save").PerformClick();
+                Find<Button>(dialog, b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
             });
         }
 
