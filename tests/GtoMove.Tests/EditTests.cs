@@ -8,15 +8,6 @@ namespace GtoMove.Tests
     // Issue 3: editing the grid, the G code files, search and the X/Y offset.
     public class EditTests
     {
-        static string[] Numbers(MainForm form)
-        {
-            var grid = Ui.Grid(form);
-            var numbers = new string[grid.RowCount];
-            for (int i = 0; i < numbers.Length; i++)
-                numbers[i] = Convert.ToString(grid.Rows[i].Cells[0].Value);
-            return numbers;
-        }
-
         [Fact]
         public void Enter_inserts_below_current_row_and_delete_removes_it_rows_renumbered()
         {
@@ -26,11 +17,11 @@ namespace GtoMove.Tests
             grid.CurrentCell = grid[1, 0];
             Ui.Call(form, "dataGridView_KeyDown", grid, new KeyEventArgs(Keys.Return));
             Assert.Equal(new[] { "G01 X1", "", "G01 X2", "M30" }, Ui.Rows(form));
-            Assert.Equal(new[] { "N1", "N2", "N3", "N4" }, Numbers(form));
+            Assert.Equal(new[] { "N1", "N2", "N3", "N4" }, Ui.Rows(form, 0));
             grid.CurrentCell = grid[1, 2];
             Ui.Call(form, "dataGridView_KeyDown", grid, new KeyEventArgs(Keys.Delete));
             Assert.Equal(new[] { "G01 X1", "", "M30" }, Ui.Rows(form));
-            Assert.Equal(new[] { "N1", "N2", "N3" }, Numbers(form));
+            Assert.Equal(new[] { "N1", "N2", "N3" }, Ui.Rows(form, 0));
             form.Close();
         }
 
@@ -43,7 +34,7 @@ namespace GtoMove.Tests
             Ui.AnswerFile(path);
             Ui.Click(form, "OpenBtn");
             Assert.Equal(new[] { "G01 X1", "G01 X2", "M30" }, Ui.Rows(form));
-            Assert.Equal(new[] { "N1", "N2", "N3" }, Numbers(form));
+            Assert.Equal(new[] { "N1", "N2", "N3" }, Ui.Rows(form, 0));
             Ui.Grid(form).Rows[1].Cells[1].Value = "G01 X3";
             Ui.Click(form, "SaveFileBtn");
             Assert.Equal(new[] { "G01 X1", "G01 X3", "M30" }, File.ReadAllLines(path));
@@ -85,7 +76,7 @@ namespace GtoMove.Tests
             Assert.NotEmpty(Ui.Segments(form));
             Ui.Click(form, "delallbtn");
             Assert.Equal(new[] { "" }, Ui.Rows(form));
-            Assert.Equal(new[] { "N1" }, Numbers(form));
+            Assert.Equal(new[] { "N1" }, Ui.Rows(form, 0));
             Assert.Empty(Ui.Segments(form));
             form.Close();
         }
@@ -102,17 +93,11 @@ namespace GtoMove.Tests
             Assert.Equal(1, grid.CurrentCell.RowIndex);
             Ui.Click(form, "SearchBtn");
             Assert.Equal(3, grid.CurrentCell.RowIndex);
-            string caption = null;
-            Ui.Answer(dialog => { caption = dialog.Text; Ui.Find<Button>(dialog, b => true).PerformClick(); });
-            Ui.Click(form, "SearchBtn");
-            Assert.Equal("Attention", caption);
+            Assert.Equal("Attention", Ui.Acknowledged(() => Ui.Click(form, "SearchBtn")));
             Assert.Equal(3, grid.CurrentCell.RowIndex);
             grid.CurrentCell = grid[1, 2];
             Ui.Get<TextBox>(form, "searchBox").Text = "Y";
-            caption = null;
-            Ui.Answer(dialog => { caption = dialog.Text; Ui.Find<Button>(dialog, b => true).PerformClick(); });
-            Ui.Click(form, "SearchBtn");
-            Assert.Equal("Attention", caption);
+            Assert.Equal("Attention", Ui.Acknowledged(() => Ui.Click(form, "SearchBtn")));
             form.Close();
         }
 

@@ -48,12 +48,13 @@ namespace GtoMove.Tests
             return Get<List<MainForm.GcodeSegment>>(form, "objlines");
         }
 
-        public static string[] Rows(MainForm form)
+        // The G code of every row, or with column 0 the row numbers.
+        public static string[] Rows(MainForm form, int column = 1)
         {
             var grid = Grid(form);
             var rows = new string[grid.RowCount];
             for (int i = 0; i < rows.Length; i++)
-                rows[i] = Convert.ToString(grid.Rows[i].Cells[1].Value);
+                rows[i] = Convert.ToString(grid.Rows[i].Cells[column].Value);
             return rows;
         }
 
@@ -88,6 +89,15 @@ namespace GtoMove.Tests
                 Find<ComboBox>(dialog, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 Find<Button>(dialog, b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
             });
+        }
+
+        // Runs click, answers the message box it shows with its button, and hands back its caption.
+        public static string Acknowledged(Action click)
+        {
+            string caption = null;
+            Answer(dialog => { caption = dialog.Text; Find<Button>(dialog, b => true).PerformClick(); });
+            click();
+            return caption;
         }
 
         public static void AnswerButton(string text)
