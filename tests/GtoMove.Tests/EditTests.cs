@@ -105,15 +105,15 @@ namespace GtoMove.Tests
         public void Offset_set_moves_drawing_only_and_apply_shifts_every_x_and_y()
         {
             var form = Ui.Shown();
-            Ui.Fill(form, "G01 X10 Y0", "", "G01 X1 Y2 F5", "M30");
+            Ui.Fill(form, "G01 X10 Y0", "", "G01 X1 Y2 F5", "G01X1Y2", "M30");
             Ui.Get<TextBox>(form, "xofsBox").Text = "5";
             Ui.Get<TextBox>(form, "yofsBox").Text = "3";
             Ui.Click(form, "SetXYOfsBtn");
             Assert.Equal(5f, Ui.Get<float>(form, "tmpxofs"));
             Assert.Equal(3f, Ui.Get<float>(form, "tmpyofs"));
-            Assert.Equal(new[] { "G01 X10 Y0", "", "G01 X1 Y2 F5", "M30" }, Ui.Rows(form));
+            Assert.Equal(new[] { "G01 X10 Y0", "", "G01 X1 Y2 F5", "G01X1Y2", "M30" }, Ui.Rows(form));
             Ui.Click(form, "ApplyOfxBtn");
-            Assert.Equal(new[] { "G01 X15 Y3 ", "", "G01 X6 Y5 F5", "M30" }, Ui.Rows(form));
+            Assert.Equal(new[] { "G01 X15 Y3 ", "", "G01 X6 Y5 F5", "G01X6 Y5 ", "M30" }, Ui.Rows(form));
             Assert.Equal(0f, Ui.Get<float>(form, "tmpxofs"));
             form.Close();
         }

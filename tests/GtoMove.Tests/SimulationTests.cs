@@ -72,7 +72,7 @@ namespace GtoMove.Tests
         {
             var form = Ui.Shown();
             Setting(form, dialog => { Ui.Find<CheckBox>(dialog, c => c.Name == "inchbox").Checked = true; dialog.Close(); });
-            Ui.Fill(form, "G01 X1 Y2 Z-0.5 F10", "M30");
+            Ui.Fill(form, "G01 X1 Y2 Z-0.5 F10");
             Ui.Click(form, "PlayGBtnLoop");
             var end = Ui.Segments(form).Last();
             Assert.Equal(25.4f, end.EndX, 3);
@@ -101,13 +101,16 @@ namespace GtoMove.Tests
         public void Step_plays_one_line_and_stop_rewinds_and_clears()
         {
             var form = Ui.Shown();
-            Ui.Fill(form, "G01 X10 F100", "G01 Y10", "M30");
+            Ui.Fill(form, "G01 X10 F100", "G01 Y10");
             var grid = Ui.Grid(form);
             grid.CurrentCell = grid[1, 0];
             Ui.Click(form, "PlayGBtn");
             Assert.Equal(1, grid.CurrentCell.RowIndex);
             Assert.Single(Ui.Segments(form));
             Assert.Equal(10f, Ui.Segments(form)[0].EndX);
+            Ui.Click(form, "PlayGBtn");
+            Assert.Equal(1, grid.CurrentCell.RowIndex);
+            Assert.Equal(10f, Ui.Segments(form).Last().EndY);
             Ui.Click(form, "StopGBtn");
             Assert.Equal(0, grid.CurrentCell.RowIndex);
             Assert.Empty(Ui.Segments(form));
@@ -170,14 +173,14 @@ namespace GtoMove.Tests
         public void Set_feed_file_puts_the_set_feed_in_every_line()
         {
             var form = Ui.Shown();
-            Ui.Fill(form, "G01 X10 F100", "G01 X10 F5", "G01 F5 X1", "M30");
+            Ui.Fill(form, "G01 X10 F100", "G01 X10 F5", "G01 F5 X1", "G01X10F5Y1", "M30");
             Setting(form, dialog =>
             {
                 Enter(dialog, "feedBox", "7");
                 Press(dialog, "SETBtn");
                 Press(dialog, "setFeedBtn");
             });
-            Assert.Equal(new[] { "G01 X10 F7 ", "G01 X10 F7 ", "G01 F7 X1", "M30" }, Ui.Rows(form));
+            Assert.Equal(new[] { "G01 X10 F7 ", "G01 X10 F7 ", "G01 F7 X1", "G01X10F7 Y1", "M30" }, Ui.Rows(form));
             form.Close();
         }
 
@@ -185,7 +188,7 @@ namespace GtoMove.Tests
         public void Change_file_splits_program_into_passes_no_deeper_than_set_depth()
         {
             var form = Ui.Shown();
-            Ui.Fill(form, "G01 X10 F100", "G01 Z-2.5", "G01 X0", "M30");
+            Ui.Fill(form, "G01 X10 F100", "G01 Z-2.5", "G01 X0 Z-2.5");
             Setting(form, dialog =>
             {
                 Enter(dialog, "DepthBox", "1");
@@ -194,9 +197,9 @@ namespace GtoMove.Tests
             });
             Assert.Equal(new[]
             {
-                "(Pass 1)", "G01 X10 F100", "G01 Z-1 ", "G01 X0",
-                "(Pass 2)", "G01 X10 F100", "G01 Z-2 ", "G01 X0",
-                "(Pass 3)", "G01 X10 F100", "G01 Z-2.5", "G01 X0",
+                "(Pass 1)", "G01 X10 F100", "G01 Z-1 ", "G01 X0 Z-1 ",
+                "(Pass 2)", "G01 X10 F100", "G01 Z-2 ", "G01 X0 Z-2 ",
+                "(Pass 3)", "G01 X10 F100", "G01 Z-2.5", "G01 X0 Z-2.5",
             }, Ui.Rows(form));
             form.Close();
         }
@@ -207,9 +210,15 @@ namespace GtoMove.Tests
             var form = Ui.Shown();
             MainForm.Steps = 100;
             MainForm.Tpulse = 10;
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".drv");
+            Ui.Fill(form, "G01 X1", "G01 X2 F0.1");
+            Ui.Click(form, "PlayGBtnLoop");
+            Ui.AnswerFile(path + ".slow");
+            Ui.Click(form, "exportToolStripMenuItem");
+            var slow = File.ReadAllBytes(path + ".slow");
+            Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF }, slow.Skip(7).Take(2).Concat(slow.Skip(28).Take(2)));
             Ui.Fill(form, "G01 X10 Y-5 Z1 F100 S1000", "G01 X0 F50", "G01 X5 S0", "M30");
             Ui.Click(form, "PlayGBtnLoop");
-            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".drv");
             Ui.AnswerFile(path);
             Ui.Click(form, "exportToolStripMenuItem");
             var bytes = File.ReadAllBytes(path);

@@ -229,15 +229,15 @@ namespace GtoMove
         {
             int niii = this.dataGridView.CurrentCell.RowIndex;
             String reda = "";
-            if (niii < dataGridView.RowCount - 1)
+            if (niii < dataGridView.RowCount)
             {
                 if (dataGridView.Rows[niii].Cells[1].Value != null)
                 {
                     reda = dataGridView.Rows[niii].Cells[1].Value.ToString();
                 }
-                dataGridView.CurrentCell = dataGridView[1, niii + 1];
+                dataGridView.CurrentCell = dataGridView[1, Math.Min(niii + 1, dataGridView.RowCount - 1)];
                 play_gcode_one_step_prim(reda);
-                return true;
+                return niii < dataGridView.RowCount - 1;
             }
             else
             {
@@ -600,7 +600,7 @@ namespace GtoMove
                             qq = 359;
                         }
                     } while (napeli < 360);
-                    if (clockwise == 1)
+                    if (clockwise == 0)
                     {
                         qq = 0;
                         do
@@ -1128,6 +1128,7 @@ namespace GtoMove
             e.Graphics.DrawRectangle(pen_above_detail,80,3,10,10);
             e.Graphics.DrawString("= 5mm", arialFont,
                                Brushes.Blue, new Point(92, 1));
+            arialFont.Dispose();
             if (objlines.Count != 0)
             {
                 haha = 0;
@@ -1574,11 +1575,7 @@ namespace GtoMove
                 do
                 {
                     dataGridView.CurrentCell = dataGridView[1, niii];
-                    if (dataGridView.Rows[niii].Cells[1].Value != null &&
-                        dataGridView.Rows[niii].Cells[1].Value.ToString() != "")
-                    {
-                        reda = dataGridView.Rows[niii].Cells[1].Value.ToString();
-                    }
+                    reda = Convert.ToString(dataGridView.Rows[niii].Cells[1].Value);
                     temp_dane[niii + 1] = reda;
                     indx_z = reda.IndexOf("Z");
                     if (indx_z != -1)
@@ -1642,7 +1639,7 @@ namespace GtoMove
                             }
                         }
                         i++;
-                    } while (i < lista[niii].Length - 1);
+                    } while (i < lista[niii].Length);
                     niii++;
                 } while (niii < lista.Count);
                 dataGridView.Rows.Clear();
@@ -1660,7 +1657,7 @@ namespace GtoMove
                         dataGridView.Rows[cyc].Cells[1].Value = reda;
                         cyc++;
                         i++;
-                    } while (i < lista[niii].Length - 1);
+                    } while (i < lista[niii].Length);
                     niii++;
                 } while (niii < lista.Count);
             }
@@ -1674,9 +1671,13 @@ namespace GtoMove
             while (cyc < reda.Length - 1)
             {
                 out_num++;
-                if (reda.Substring(cyc, 1) == " " || reda.Substring(cyc, 1) == null)
+                if ("0123456789-+.,".IndexOf(reda.Substring(cyc, 1)) == -1)
                 {
                     out_num--;
+                    if (reda.Substring(cyc, 1) != " ")
+                    {
+                        out_num--;
+                    }
                     cyc = reda.Length;
                 }
                 cyc++;
@@ -1842,7 +1843,7 @@ namespace GtoMove
                     cmdbyte = (byte)(cmdbyte | (byte)0x08);
                 }
                 temp_float = objlines[cyc].feed;
-                temp = (1000000.0f - temp_float * Steps * Tpulse) / (temp_float * Steps);
+                temp = Math.Min((1000000.0f - temp_float * Steps * Tpulse) / (temp_float * Steps), 0xFFFF);
                 fileOut.Write((byte)0);
                 fileOut.Write((byte)0);
                 fileOut.Write((byte)0);
