@@ -134,10 +134,10 @@ namespace GtoMove
         {
             if (e.KeyCode == Keys.Return)
             {
-                int niii = this.dataGridView.CurrentCell.RowIndex;
-                if (niii < dataGridView.RowCount - 1)
+                int row = this.dataGridView.CurrentCell.RowIndex;
+                if (row < dataGridView.RowCount - 1)
                 {
-                    dataGridView.Rows.Insert(niii + 1, 1);
+                    dataGridView.Rows.Insert(row + 1, 1);
                 }
                 else
                 {
@@ -147,10 +147,10 @@ namespace GtoMove
             }
             if (e.KeyCode == Keys.Delete)
             {
-                int niii = this.dataGridView.CurrentCell.RowIndex;
+                int row = this.dataGridView.CurrentCell.RowIndex;
                 if (dataGridView.RowCount > 1)
                 {
-                    dataGridView.Rows.RemoveAt(niii);
+                    dataGridView.Rows.RemoveAt(row);
                     update_row_numbers();
                 }
             }
@@ -227,17 +227,17 @@ namespace GtoMove
 
         bool play_gcode_one_step()
         {
-            int niii = this.dataGridView.CurrentCell.RowIndex;
-            String reda = "";
-            if (niii < dataGridView.RowCount)
+            int row = this.dataGridView.CurrentCell.RowIndex;
+            String line = "";
+            if (row < dataGridView.RowCount)
             {
-                if (dataGridView.Rows[niii].Cells[1].Value != null)
+                if (dataGridView.Rows[row].Cells[1].Value != null)
                 {
-                    reda = dataGridView.Rows[niii].Cells[1].Value.ToString();
+                    line = dataGridView.Rows[row].Cells[1].Value.ToString();
                 }
-                dataGridView.CurrentCell = dataGridView[1, Math.Min(niii + 1, dataGridView.RowCount - 1)];
-                play_gcode_one_step_prim(reda);
-                return niii < dataGridView.RowCount - 1;
+                dataGridView.CurrentCell = dataGridView[1, Math.Min(row + 1, dataGridView.RowCount - 1)];
+                play_gcode_one_step_prim(line);
+                return row < dataGridView.RowCount - 1;
             }
             else
             {
@@ -343,13 +343,13 @@ namespace GtoMove
         }
 
         // G code Program
-        void play_gcode_one_step_prim(string reda)
+        void play_gcode_one_step_prim(string line)
         {
-            if (reda == null || reda == "")
+            if (line == null || line == "")
             {
                 return;
             }
-            if (reda.Length <= 3)
+            if (line.Length <= 3)
             {
                 return;
             }
@@ -378,9 +378,9 @@ namespace GtoMove
             float fval = 0.0f;
             float sval = 0.0f;
 
-            alfa = reda.Substring(0, 1);
-            num1 = reda.Substring(1, 1);
-            num2 = reda.Substring(2, 1);
+            alfa = line.Substring(0, 1);
+            num1 = line.Substring(1, 1);
+            num2 = line.Substring(2, 1);
 
             if (alfa == "G" && num1 == "0" && (num2 == "2" || num2 == "3") ||
                 alfa == "G" && num2 == " " && (num1 == "2" || num1 == "3"))
@@ -390,10 +390,10 @@ namespace GtoMove
                 float startx, starty, radius;
                 float centerx, centery;
                 double ratio;
-                index_X_s = reda.IndexOf("X");
-                index_Y_s = reda.IndexOf("Y");
-                index_J_s = reda.IndexOf("J");
-                index_I_s = reda.IndexOf("I");
+                index_X_s = line.IndexOf("X");
+                index_Y_s = line.IndexOf("Y");
+                index_J_s = line.IndexOf("J");
+                index_I_s = line.IndexOf("I");
                 currx = 0;
                 curry = 0;
                 istart = 0;
@@ -407,7 +407,7 @@ namespace GtoMove
                 starty = tool_sim_posy;
                 if (index_X_s != -1)
                 {
-                    if (extract_number_from_string(out currx, reda, index_X_s))
+                    if (extract_number_from_string(out currx, line, index_X_s))
                     {
                         index_X_s = 0;
                     }
@@ -418,7 +418,7 @@ namespace GtoMove
                 }
                 if (index_Y_s != -1)
                 {
-                    if (extract_number_from_string(out curry, reda, index_Y_s))
+                    if (extract_number_from_string(out curry, line, index_Y_s))
                     {
                         index_Y_s = 0;
                     }
@@ -429,7 +429,7 @@ namespace GtoMove
                 }
                 if (index_I_s != -1)
                 {
-                    if (extract_number_from_string(out istart, reda, index_I_s))
+                    if (extract_number_from_string(out istart, line, index_I_s))
                     {
                         index_I_s = 0;
                     }
@@ -440,7 +440,7 @@ namespace GtoMove
                 }
                 if (index_J_s != -1)
                 {
-                    if (extract_number_from_string(out jstart, reda, index_J_s))
+                    if (extract_number_from_string(out jstart, line, index_J_s))
                     {
                         index_J_s = 0;
                     }
@@ -778,16 +778,16 @@ namespace GtoMove
                 }
             }
 
-            index_X_s = reda.IndexOf("X");
-            index_Y_s = reda.IndexOf("Y");
-            index_Z_s = reda.IndexOf("Z");
-            index_F_s = reda.IndexOf("F");
-            index_S_s = reda.IndexOf("S");
-            index_P_s = reda.IndexOf("/");
+            index_X_s = line.IndexOf("X");
+            index_Y_s = line.IndexOf("Y");
+            index_Z_s = line.IndexOf("Z");
+            index_F_s = line.IndexOf("F");
+            index_S_s = line.IndexOf("S");
+            index_P_s = line.IndexOf("/");
             
             if (index_X_s != -1)
             {
-                if (extract_number_from_string(out xval, reda, index_X_s))
+                if (extract_number_from_string(out xval, line, index_X_s))
                 {
                     index_X_s = 0;
                     if (inch_flag == 1)
@@ -808,7 +808,7 @@ namespace GtoMove
             }
             if (index_Y_s != -1)
             {
-                if (extract_number_from_string(out yval, reda, index_Y_s))
+                if (extract_number_from_string(out yval, line, index_Y_s))
                 {
                     index_Y_s = 0;
                     if (inch_flag == 1)
@@ -829,7 +829,7 @@ namespace GtoMove
             }
             if (index_Z_s != -1)
             {
-                if (extract_number_from_string(out zval, reda, index_Z_s))
+                if (extract_number_from_string(out zval, line, index_Z_s))
                 {
                     index_Z_s = 0;
                     if (inch_flag == 1)
@@ -844,7 +844,7 @@ namespace GtoMove
                 }
                 if (index_P_s != -1)
                 {
-                    if (!extract_number_from_string(out depth_per_pass, reda, index_P_s))
+                    if (!extract_number_from_string(out depth_per_pass, line, index_P_s))
                     {
                         depth_per_pass = 1;
                     }
@@ -861,7 +861,7 @@ namespace GtoMove
             }
             if (index_S_s != -1)
             {
-                if (extract_number_from_string(out sval, reda, index_S_s))
+                if (extract_number_from_string(out sval, line, index_S_s))
                 {
                     index_S_s = 0;
                 }
@@ -878,7 +878,7 @@ namespace GtoMove
             }
             if (index_F_s != -1)
             {
-                if (extract_number_from_string(out fval, reda, index_F_s))
+                if (extract_number_from_string(out fval, line, index_F_s))
                 {
                     index_F_s = 0;
                 }
@@ -1539,48 +1539,48 @@ namespace GtoMove
             if (formresult == 2)
             {
                 dataGridView.CurrentCell = dataGridView[1, 0];
-                int niii = this.dataGridView.CurrentCell.RowIndex;
-                String reda;
+                int row = this.dataGridView.CurrentCell.RowIndex;
+                String line;
                 do
                 {
-                    reda = Convert.ToString(dataGridView.Rows[niii].Cells[1].Value);
-                    if (reda != " " && reda != null)
+                    line = Convert.ToString(dataGridView.Rows[row].Cells[1].Value);
+                    if (line != " " && line != null)
                     {
-                        int indx_f = reda.IndexOf("F");
+                        int indx_f = line.IndexOf("F");
                         float val;
                         if (indx_f != -1)
                         {
-                            if(extract_number_from_string(out val, reda, indx_f))
+                            if(extract_number_from_string(out val, line, indx_f))
                             {
-                                replace_number_string(out reda, reda, indx_f, set_max_feed);
-                                dataGridView.Rows[niii].Cells[1].Value = reda;
+                                replace_number_string(out line, line, indx_f, set_max_feed);
+                                dataGridView.Rows[row].Cells[1].Value = line;
                             }
                         }
                     }
-                    niii++;
-                } while (niii < dataGridView.RowCount);
+                    row++;
+                } while (row < dataGridView.RowCount);
             }
             if (formresult == 1)
             {
                 int i;
                 List<String[]> lista = new List<String[]>();
-                string reda = "";
+                string line = "";
                 String[] temp_dane = new String[dataGridView.RowCount + 1];
                 temp_dane[0] = "(Pass 1)";
                 dataGridView.CurrentCell = dataGridView[1, 0];
-                int niii = this.dataGridView.CurrentCell.RowIndex;
+                int index = this.dataGridView.CurrentCell.RowIndex;
                 float val;
                 float minx_z = 0;
                 int indx_z;
                 do
                 {
-                    dataGridView.CurrentCell = dataGridView[1, niii];
-                    reda = Convert.ToString(dataGridView.Rows[niii].Cells[1].Value);
-                    temp_dane[niii + 1] = reda;
-                    indx_z = reda.IndexOf("Z");
+                    dataGridView.CurrentCell = dataGridView[1, index];
+                    line = Convert.ToString(dataGridView.Rows[index].Cells[1].Value);
+                    temp_dane[index + 1] = line;
+                    indx_z = line.IndexOf("Z");
                     if (indx_z != -1)
                     {
-                        if(extract_number_from_string(out val, reda, indx_z))
+                        if(extract_number_from_string(out val, line, indx_z))
                         {
                             if (val < minx_z)
                             {
@@ -1588,8 +1588,8 @@ namespace GtoMove
                             }
                         }
                     }
-                    niii++;
-                } while (niii < dataGridView.RowCount);
+                    index++;
+                } while (index < dataGridView.RowCount);
                 lista.Add(temp_dane);
                 float depth = set_max_depth;
                 float how_many_pass_float = minx_z / depth;
@@ -1602,90 +1602,90 @@ namespace GtoMove
                 how_many_pass = Math.Abs(how_many_pass);
                 if (how_many_pass > 1)
                 {
-                    niii = 0;
+                    index = 0;
                     String[] tempp;
                     do
                     {
                         tempp = new String[dataGridView.RowCount + 1];
                         Array.Copy(temp_dane, tempp, dataGridView.RowCount + 1);
-                        tempp[0] = "(Pass " + (niii + 2) + ")";
+                        tempp[0] = "(Pass " + (index + 2) + ")";
                         lista.Add(tempp);
-                        niii++;
+                        index++;
                     }
-                    while (niii < how_many_pass - 1);
+                    while (index < how_many_pass - 1);
                 }
 
                 float zadres = -depth;
-                niii = 0;
+                index = 0;
                 do
                 {
-                    depth = zadres * (niii + 1);
+                    depth = zadres * (index + 1);
                     i = 0;
                     do
                     {
-                        reda = lista[niii][i];
-                        if (reda != " " && reda != null)
+                        line = lista[index][i];
+                        if (line != " " && line != null)
                         {
-                            indx_z = reda.IndexOf("Z");
+                            indx_z = line.IndexOf("Z");
                             if (indx_z != -1)
                             {
-                                if (extract_number_from_string(out val, reda, indx_z))
+                                if (extract_number_from_string(out val, line, indx_z))
                                 {
                                     if (val < depth)
                                     {
-                                        replace_number_string(out lista[niii][i], lista[niii][i], indx_z, depth);
+                                        replace_number_string(out lista[index][i], lista[index][i], indx_z, depth);
                                     }
                                 }
                             }
                         }
                         i++;
-                    } while (i < lista[niii].Length);
-                    niii++;
-                } while (niii < lista.Count);
+                    } while (i < lista[index].Length);
+                    index++;
+                } while (index < lista.Count);
                 dataGridView.Rows.Clear();
-                niii = 0;
+                index = 0;
                 int cyc = 0;
                 do
                 {
                     i = 0;
                     do
                     {
-                        reda = lista[niii][i];
-                        play_gcode_one_step_prim(reda);
+                        line = lista[index][i];
+                        play_gcode_one_step_prim(line);
                         dataGridView.Rows.Add();
                         dataGridView.Rows[cyc].Cells[0].Value = "N" + (cyc + 1).ToString();
-                        dataGridView.Rows[cyc].Cells[1].Value = reda;
+                        dataGridView.Rows[cyc].Cells[1].Value = line;
                         cyc++;
                         i++;
-                    } while (i < lista[niii].Length);
-                    niii++;
-                } while (niii < lista.Count);
+                    } while (i < lista[index].Length);
+                    index++;
+                } while (index < lista.Count);
             }
         }
 
-        void replace_number_string(out String stri, String reda, int indx, float val)
+        void replace_number_string(out String result, String line, int indx, float val)
         {
             indx = indx + 1;
             int cyc = indx;
             int out_num = 1;
-            while (cyc < reda.Length - 1)
+            while (cyc < line.Length - 1)
             {
                 out_num++;
-                if ("0123456789-+.,".IndexOf(reda.Substring(cyc, 1)) == -1)
+                if ("0123456789-+.,".IndexOf(line.Substring(cyc, 1)) == -1)
                 {
                     out_num--;
-                    if (reda.Substring(cyc, 1) != " ")
+                    if (line.Substring(cyc, 1) != " ")
                     {
                         out_num--;
                     }
-                    cyc = reda.Length;
+                    cyc = line.Length;
                 }
                 cyc++;
             }
-            reda = reda.Remove(indx, out_num);
+            line = line.Remove(indx, out_num);
             String val_str = val.ToString();
-            reda = reda.Insert(indx, val_str + " ");
-            stri = reda;
+            line = line.Insert(indx, val_str + " ");
+            result = line;
         }
 
         // Clear All Data
@@ -2074,10 +2074,10 @@ namespace GtoMove
             {
                 return;
             }
-            String reda;
-            int niii = this.dataGridView.CurrentCell.RowIndex;
-            niii++;
-            if (niii >= dataGridView.RowCount)
+            String line;
+            int row = this.dataGridView.CurrentCell.RowIndex;
+            row++;
+            if (row >= dataGridView.RowCount)
             {
                 MessageBox.Show("Reached End of File", "Attention",
                                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -2085,18 +2085,18 @@ namespace GtoMove
             }
             do
             {
-                reda = Convert.ToString(dataGridView.Rows[niii].Cells[1].Value);
-                if (reda != "" && reda != null)
+                line = Convert.ToString(dataGridView.Rows[row].Cells[1].Value);
+                if (line != "" && line != null)
                 {
-                    if (reda.IndexOf(search_string) != -1)
+                    if (line.IndexOf(search_string) != -1)
                     {
-                        dataGridView.CurrentCell = dataGridView[1, niii];
+                        dataGridView.CurrentCell = dataGridView[1, row];
                         return;
                     }
                 }
-                niii++;
+                row++;
             }
-            while (niii < dataGridView.RowCount);
+            while (row < dataGridView.RowCount);
             MessageBox.Show("String not Found to the End of File", "Attention",
                             MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
@@ -2134,11 +2134,11 @@ namespace GtoMove
                 fileOut = new StreamWriter(File.Open(fName, FileMode.CreateNew, FileAccess.Write));
             }
             int cyc = 0;
-            String zdanie;
+            String line;
             do
             {
-                zdanie = Convert.ToString(dataGridView.Rows[cyc].Cells[1].Value);
-                fileOut.Write(zdanie);
+                line = Convert.ToString(dataGridView.Rows[cyc].Cells[1].Value);
+                fileOut.Write(line);
                 fileOut.Write("\r\n");
                 cyc++;
             } while (cyc < dataGridView.RowCount);
@@ -2152,36 +2152,36 @@ namespace GtoMove
             float.TryParse(yofsBox.Text, out tmpyofs);
             xofsBox.Text = tmpxofs.ToString();
             yofsBox.Text = tmpyofs.ToString();
-            String reda;
+            String line;
             float val;
             int xindex, yindex;
-            int niii = 0;
+            int row = 0;
             do
             {
-                reda = Convert.ToString(dataGridView.Rows[niii].Cells[1].Value);
-                xindex = reda.IndexOf("X");
+                line = Convert.ToString(dataGridView.Rows[row].Cells[1].Value);
+                xindex = line.IndexOf("X");
                 if (xindex != -1)
                 {
-                    if (extract_number_from_string(out val, reda, xindex))
+                    if (extract_number_from_string(out val, line, xindex))
                     {
                         val = val + tmpxofs;
-                        replace_number_string(out reda, reda, xindex, val);
-                        dataGridView.Rows[niii].Cells[1].Value = reda;
+                        replace_number_string(out line, line, xindex, val);
+                        dataGridView.Rows[row].Cells[1].Value = line;
                     }
                 }
-                reda = Convert.ToString(dataGridView.Rows[niii].Cells[1].Value);
-                yindex = reda.IndexOf("Y");
+                line = Convert.ToString(dataGridView.Rows[row].Cells[1].Value);
+                yindex = line.IndexOf("Y");
                 if (yindex != -1)
                 {
-                    if (extract_number_from_string(out val, reda, yindex))
+                    if (extract_number_from_string(out val, line, yindex))
                     {
                         val = val + tmpyofs;
-                        replace_number_string(out reda, reda, yindex, val);
-                        dataGridView.Rows[niii].Cells[1].Value = reda;
+                        replace_number_string(out line, line, yindex, val);
+                        dataGridView.Rows[row].Cells[1].Value = line;
                     }
                 }
-                niii++;
-            } while (niii < dataGridView.RowCount);
+                row++;
+            } while (row < dataGridView.RowCount);
             tmpxofs = 0;
             tmpyofs = 0;
             xofsBox.Text = tmpxofs.ToString();
