@@ -355,12 +355,12 @@ namespace GtoMove
             }
 
             int indeks;
-            int napeli = 0;
-            double roti;
-            float[] cu_pointx = new float[365];
-            float[] cu_pointy = new float[365];
-            int roti1, roti2;
-            double roti3, roti4;
+            int n = 0;
+            double angle;
+            float[] circle_pointx = new float[365];
+            float[] circle_pointy = new float[365];
+            int start_degree, end_degree;
+            double start_angle, end_angle;
             int index_X_s = -1;
             int index_Y_s = -1;
             int index_Z_s = -1;
@@ -385,7 +385,7 @@ namespace GtoMove
             if (alfa == "G" && num1 == "0" && (num2 == "2" || num2 == "3") ||
                 alfa == "G" && num2 == " " && (num1 == "2" || num1 == "3"))
             {
-                int searadius, qq, clockwise;
+                int point_count, degree, clockwise;
                 float currx, curry, istart, jstart;
                 float startx, starty, radius;
                 float centerx, centery;
@@ -485,294 +485,294 @@ namespace GtoMove
                 centery = tool_sim_posy + jstart;
                 radius = (float)Math.Sqrt((Math.Pow(istart, 2) + Math.Pow(jstart, 2)));
                 //get circle points
-                roti = 0;
+                angle = 0;
                 indeks = 0;
                 do
                 {
-                    cu_pointx[indeks] = (float)(radius * Math.Cos(roti) + centerx);
-                    cu_pointy[indeks] = (float)(radius * Math.Sin(roti) + centery);
-                    roti += Math.PI / 180;
+                    circle_pointx[indeks] = (float)(radius * Math.Cos(angle) + centerx);
+                    circle_pointy[indeks] = (float)(radius * Math.Sin(angle) + centery);
+                    angle += Math.PI / 180;
                     indeks++;
-                } while (roti < 2 * Math.PI);
+                } while (angle < 2 * Math.PI);
                 ratio = Math.Abs(centerx - startx) / radius;
-                roti3 = Math.Asin(ratio);
-                if (double.IsNaN(roti3))
+                start_angle = Math.Asin(ratio);
+                if (double.IsNaN(start_angle))
                 {
-                    roti3 = Math.PI / 2;
+                    start_angle = Math.PI / 2;
                 }
                 ratio = Math.Abs(centerx - currx) / radius;
-                roti4 = Math.Asin(ratio);
-                if (double.IsNaN(roti4))
+                end_angle = Math.Asin(ratio);
+                if (double.IsNaN(end_angle))
                 {
-                    roti4 = Math.PI / 2;
+                    end_angle = Math.PI / 2;
                 }
                 if (startx >= centerx)
                 {
                     if (starty >= centery)
                     {
-                        roti3 = Math.PI / 2 - roti3;
+                        start_angle = Math.PI / 2 - start_angle;
                     }
                     else
                     {
-                        roti3 = 3 * Math.PI / 2 + roti3;
+                        start_angle = 3 * Math.PI / 2 + start_angle;
                     }
                 }
                 else
                 {
                     if (starty >= centery)
                     {
-                        roti3 = Math.PI / 2 + roti3;
+                        start_angle = Math.PI / 2 + start_angle;
                     }
                     else
                     {
-                        roti3 = 3 * Math.PI / 2 - roti3;
+                        start_angle = 3 * Math.PI / 2 - start_angle;
                     }
                 }
                 if (currx >= centerx)
                 {
                     if (curry >= centery)
                     {
-                        roti4 = Math.PI / 2 - roti4;
+                        end_angle = Math.PI / 2 - end_angle;
                     }
                     else
                     {
-                        roti4 = 3 * Math.PI / 2 + roti4;
+                        end_angle = 3 * Math.PI / 2 + end_angle;
                     }
                 }
                 else
                 {
                     if (curry >= centery)
                     {
-                        roti4 = Math.PI / 2 + roti4;
+                        end_angle = Math.PI / 2 + end_angle;
                     }
                     else
                     {
-                        roti4 = 3 * Math.PI / 2 - roti4;
+                        end_angle = 3 * Math.PI / 2 - end_angle;
                     }
                 }
-                roti1 = (int)Math.Floor(roti3 * 180 / Math.PI);
-                roti2 = (int)Math.Floor(roti4 * 180 / Math.PI);
+                start_degree = (int)Math.Floor(start_angle * 180 / Math.PI);
+                end_degree = (int)Math.Floor(end_angle * 180 / Math.PI);
                 if ((index_X_s == -1 && index_Y_s == -1) || (tool_sim_posx == currx && tool_sim_posy == curry))
                 {
                     float[] options1x = new float[360];
                     float[] options1y = new float[360];
-                    qq = roti1 + 1;
-                    napeli = 0;
+                    degree = start_degree + 1;
+                    n = 0;
                     do
                     {
-                        if ((napeli == 0) || (napeli == 359))
+                        if ((n == 0) || (n == 359))
                         {
-                            options1x[napeli] = (float)(radius * Math.Cos(roti3) + centerx);
-                            options1y[napeli] = (float)(radius * Math.Sin(roti3) + centery);
+                            options1x[n] = (float)(radius * Math.Cos(start_angle) + centerx);
+                            options1y[n] = (float)(radius * Math.Sin(start_angle) + centery);
                         }
                         else
                         {
-                            options1x[napeli] = cu_pointx[qq];
-                            options1y[napeli] = cu_pointy[qq];
+                            options1x[n] = circle_pointx[degree];
+                            options1y[n] = circle_pointy[degree];
                         }
-                        napeli++;
-                        qq++;
-                        if (qq > 359)
+                        n++;
+                        degree++;
+                        if (degree > 359)
                         {
-                            qq = 0;
+                            degree = 0;
                         }
-                    } while (napeli < 360);
+                    } while (n < 360);
                     float[] options2x = new float[360];
                     float[] options2y = new float[360];
-                    qq = roti1;
-                    napeli = 0;
+                    degree = start_degree;
+                    n = 0;
                     do
                     {
-                        if ((napeli == 0) || (napeli == 359))
+                        if ((n == 0) || (n == 359))
                         {
-                            options2x[napeli] = (float)(radius * Math.Cos(roti3) + centerx);
-                            options2y[napeli] = (float)(radius * Math.Sin(roti3) + centery);
+                            options2x[n] = (float)(radius * Math.Cos(start_angle) + centerx);
+                            options2y[n] = (float)(radius * Math.Sin(start_angle) + centery);
                         }
                         else
                         {
-                            options2x[napeli] = cu_pointx[qq];
-                            options2y[napeli] = cu_pointy[qq];
+                            options2x[n] = circle_pointx[degree];
+                            options2y[n] = circle_pointy[degree];
                         }
-                        napeli++;
-                        qq--;
-                        if (qq < 0)
+                        n++;
+                        degree--;
+                        if (degree < 0)
                         {
-                            qq = 359;
+                            degree = 359;
                         }
-                    } while (napeli < 360);
+                    } while (n < 360);
                     if (clockwise == 0)
                     {
-                        qq = 0;
+                        degree = 0;
                         do
                         {
-                            GcodeSegment drdds1 = new GcodeSegment();
-                            drdds1.StartX = options1x[qq];
-                            drdds1.StartY = options1y[qq];
-                            drdds1.StartZ = tool_sim_posz;
-                            drdds1.EndX = options1x[qq + 1];
-                            drdds1.EndY = options1y[qq + 1];
-                            drdds1.EndZ = tool_sim_posz;
-                            drdds1.feed = gcode_feed;
-                            drdds1.sphind = gcode_shpind;
-                            objlines.Add(drdds1);
-                            tool_sim_posx = drdds1.EndX;
-                            tool_sim_posy = drdds1.EndY;
-                            qq++;
-                        } while (qq < options1x.Length - 1);
+                            GcodeSegment segment = new GcodeSegment();
+                            segment.StartX = options1x[degree];
+                            segment.StartY = options1y[degree];
+                            segment.StartZ = tool_sim_posz;
+                            segment.EndX = options1x[degree + 1];
+                            segment.EndY = options1y[degree + 1];
+                            segment.EndZ = tool_sim_posz;
+                            segment.feed = gcode_feed;
+                            segment.sphind = gcode_shpind;
+                            objlines.Add(segment);
+                            tool_sim_posx = segment.EndX;
+                            tool_sim_posy = segment.EndY;
+                            degree++;
+                        } while (degree < options1x.Length - 1);
                     }
                     else
                     {
-                        qq = 0;
+                        degree = 0;
                         do
                         {
-                            GcodeSegment drdds1 = new GcodeSegment();
-                            drdds1.StartX = options2x[qq];
-                            drdds1.StartY = options2y[qq];
-                            drdds1.StartZ = tool_sim_posz;
-                            drdds1.EndX = options2x[qq + 1];
-                            drdds1.EndY = options2y[qq + 1];
-                            drdds1.EndZ = tool_sim_posz;
-                            drdds1.feed = gcode_feed;
-                            drdds1.sphind = gcode_shpind;
-                            objlines.Add(drdds1);
-                            tool_sim_posx = drdds1.EndX;
-                            tool_sim_posy = drdds1.EndY;
-                            qq++;
-                        } while (qq < options2x.Length - 1);
+                            GcodeSegment segment = new GcodeSegment();
+                            segment.StartX = options2x[degree];
+                            segment.StartY = options2y[degree];
+                            segment.StartZ = tool_sim_posz;
+                            segment.EndX = options2x[degree + 1];
+                            segment.EndY = options2y[degree + 1];
+                            segment.EndZ = tool_sim_posz;
+                            segment.feed = gcode_feed;
+                            segment.sphind = gcode_shpind;
+                            objlines.Add(segment);
+                            tool_sim_posx = segment.EndX;
+                            tool_sim_posy = segment.EndY;
+                            degree++;
+                        } while (degree < options2x.Length - 1);
                     }
                     return;
                 }
                 else
                 {
-                    napeli = 0;
-                    qq = roti1;
-                    searadius = 0;
+                    n = 0;
+                    degree = start_degree;
+                    point_count = 0;
                     do
                     {
-                        searadius++;
-                        qq++;
-                        if (qq > 360)
+                        point_count++;
+                        degree++;
+                        if (degree > 360)
                         {
-                            qq = 0;
+                            degree = 0;
                         }
-                        if (roti1 > roti2)
+                        if (start_degree > end_degree)
                         {
-                            if (qq >= roti2 && qq <= roti1)
+                            if (degree >= end_degree && degree <= start_degree)
                             {
-                                napeli = 1;
+                                n = 1;
                             }
                         }
                         else
                         {
-                            if (qq >= roti2)
+                            if (degree >= end_degree)
                             {
-                                napeli = 1;
+                                n = 1;
                             }
                         }
-                    } while (napeli == 0);
-                    if (searadius == 1)
+                    } while (n == 0);
+                    if (point_count == 1)
                     {
-                        searadius++;
+                        point_count++;
                     }
-                    float[] option1x = new float[searadius];
-                    float[] option1y = new float[searadius];
-                    napeli = 0;
-                    qq = roti1;
-                    int identiis = 0;
+                    float[] option1x = new float[point_count];
+                    float[] option1y = new float[point_count];
+                    n = 0;
+                    degree = start_degree;
+                    int point = 0;
                     do
                     {
-                        option1x[identiis] = cu_pointx[qq];
-                        option1y[identiis] = cu_pointy[qq];
-                        identiis++;
-                        qq++;
-                        if (qq > 359)
+                        option1x[point] = circle_pointx[degree];
+                        option1y[point] = circle_pointy[degree];
+                        point++;
+                        degree++;
+                        if (degree > 359)
                         {
-                            qq = 0;
+                            degree = 0;
                         }
-                    } while (identiis < searadius);
-                    qq = roti1;
-                    searadius = 0;
+                    } while (point < point_count);
+                    degree = start_degree;
+                    point_count = 0;
                     do
                     {
-                        searadius++;
-                        qq--;
-                        if (qq < 0)
+                        point_count++;
+                        degree--;
+                        if (degree < 0)
                         {
-                            qq = 359;
+                            degree = 359;
                         }
-                        if (roti1 < roti2)
+                        if (start_degree < end_degree)
                         {
-                            if (qq <= roti2 && qq >= roti1)
+                            if (degree <= end_degree && degree >= start_degree)
                             {
-                                napeli = 1;
+                                n = 1;
                             }
                         }
                         else
                         {
-                            if (qq <= roti2)
+                            if (degree <= end_degree)
                             {
-                                napeli = 1;
+                                n = 1;
                             }
                         }
-                    } while (napeli == 0);
-                    if (searadius == 1)
+                    } while (n == 0);
+                    if (point_count == 1)
                     {
-                        searadius++;
+                        point_count++;
                     }
-                    float[] option2x = new float[searadius];
-                    float[] option2y = new float[searadius];
-                    qq = roti1;
-                    identiis = 0;
+                    float[] option2x = new float[point_count];
+                    float[] option2y = new float[point_count];
+                    degree = start_degree;
+                    point = 0;
                     do
                     {
-                        option2x[identiis] = cu_pointx[qq];
-                        option2y[identiis] = cu_pointy[qq];
-                        identiis++;
-                        qq--;
-                        if (qq < 0)
+                        option2x[point] = circle_pointx[degree];
+                        option2y[point] = circle_pointy[degree];
+                        point++;
+                        degree--;
+                        if (degree < 0)
                         {
-                            qq = 359;
+                            degree = 359;
                         }
-                    } while (identiis < searadius);
+                    } while (point < point_count);
                     if (clockwise == 0)
                     {
-                        qq = 0;
+                        degree = 0;
                         do
                         {
-                            GcodeSegment drdd1 = new GcodeSegment();
-                            drdd1.StartX = option1x[qq];
-                            drdd1.StartY = option1y[qq];
-                            drdd1.StartZ = tool_sim_posz;
-                            drdd1.EndX = option1x[qq + 1];
-                            drdd1.EndY = option1y[qq + 1];
-                            drdd1.EndZ = tool_sim_posz;
-                            drdd1.feed = gcode_feed;
-                            drdd1.sphind = gcode_shpind;
-                            objlines.Add(drdd1);
-                            tool_sim_posx = drdd1.EndX;
-                            tool_sim_posy = drdd1.EndY;
-                            qq++;
-                        } while (qq < option1x.Length - 1);
+                            GcodeSegment segment = new GcodeSegment();
+                            segment.StartX = option1x[degree];
+                            segment.StartY = option1y[degree];
+                            segment.StartZ = tool_sim_posz;
+                            segment.EndX = option1x[degree + 1];
+                            segment.EndY = option1y[degree + 1];
+                            segment.EndZ = tool_sim_posz;
+                            segment.feed = gcode_feed;
+                            segment.sphind = gcode_shpind;
+                            objlines.Add(segment);
+                            tool_sim_posx = segment.EndX;
+                            tool_sim_posy = segment.EndY;
+                            degree++;
+                        } while (degree < option1x.Length - 1);
                     }
                     else
                     {
-                        qq = 0;
+                        degree = 0;
                         do
                         {
-                            GcodeSegment drdd1 = new GcodeSegment();
-                            drdd1.StartX = option2x[qq];
-                            drdd1.StartY = option2y[qq];
-                            drdd1.StartZ = tool_sim_posz;
-                            drdd1.EndX = option2x[qq + 1];
-                            drdd1.EndY = option2y[qq + 1];
-                            drdd1.EndZ = tool_sim_posz;
-                            drdd1.feed = gcode_feed;
-                            drdd1.sphind = gcode_shpind;
-                            objlines.Add(drdd1);
-                            tool_sim_posx = drdd1.EndX;
-                            tool_sim_posy = drdd1.EndY;
-                            qq++;
-                        } while (qq < option2x.Length - 1);
+                            GcodeSegment segment = new GcodeSegment();
+                            segment.StartX = option2x[degree];
+                            segment.StartY = option2y[degree];
+                            segment.StartZ = tool_sim_posz;
+                            segment.EndX = option2x[degree + 1];
+                            segment.EndY = option2y[degree + 1];
+                            segment.EndZ = tool_sim_posz;
+                            segment.feed = gcode_feed;
+                            segment.sphind = gcode_shpind;
+                            objlines.Add(segment);
+                            tool_sim_posx = segment.EndX;
+                            tool_sim_posy = segment.EndY;
+                            degree++;
+                        } while (degree < option2x.Length - 1);
                     }
                     return;
                 }
@@ -929,17 +929,17 @@ namespace GtoMove
             gcodflabel.Text = "F= " + gcode_feed.ToString("0.00") + " [mm/s]";
             if (tool_sim_posx != xx || tool_sim_posy != yy || tool_sim_posz != zz)
             {
-                GcodeSegment drd = new GcodeSegment();
-                drd.StartX = tool_sim_posx;
-                drd.EndX = xx;
-                drd.StartY = tool_sim_posy;
-                drd.EndY = yy;
-                drd.StartZ = tool_sim_posz;
-                drd.EndZ = zz;
-                drd.feed = gcode_feed;
-                drd.sphind = gcode_shpind;
-                drd.depth_pass = (int)depth_per_pass;
-                objlines.Add(drd);
+                GcodeSegment segment = new GcodeSegment();
+                segment.StartX = tool_sim_posx;
+                segment.EndX = xx;
+                segment.StartY = tool_sim_posy;
+                segment.EndY = yy;
+                segment.StartZ = tool_sim_posz;
+                segment.EndZ = zz;
+                segment.feed = gcode_feed;
+                segment.sphind = gcode_shpind;
+                segment.depth_pass = (int)depth_per_pass;
+                objlines.Add(segment);
             }
             tool_sim_posx = xx;
             tool_sim_posy = yy;
