@@ -953,35 +953,35 @@ namespace GtoMove
         private void GcodePlayBox_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
             pen_above_detail.CustomEndCap = myArrow;
-            float cycy; float xal1;
-            float yal1 = 0;
-            float yal2 = 0;
-            float yal3 = 0;
-            float yal4 = 0;
-            float xal2;
-            int haha = 0;
-            int napeli = 0;
+            float x1; float x3;
+            float y1 = 0;
+            float y2 = 0;
+            float y3 = 0;
+            float y4 = 0;
+            float x2;
+            int i = 0;
+            int inside_count = 0;
             // plate corners
-            cycy = 0;
-            yal1 = 0;
-            cycy = (cycy + xofset) * scale;
-            yal1 = (yal1 + yofset) * scale;
-            System.Drawing.PointF corner1 = new System.Drawing.PointF(cycy, yal1);
-            cycy = (float)(0 * Math.Cos(incl_x) - 1000 * Math.Cos(incl_x));
-            yal1 = (float)(0 * Math.Sin(incl_y) + 1000 * Math.Sin(incl_y));
-            cycy = (cycy + xofset) * scale;
-            yal1 = (yal1 + yofset) * scale;
-            System.Drawing.PointF corner2 = new System.Drawing.PointF(cycy, yal1);
-            cycy = (float)(1000 * Math.Cos(incl_x) - 1000 * Math.Cos(incl_x));
-            yal1 = (float)(1000 * Math.Sin(incl_y) + 1000 * Math.Sin(incl_y));
-            cycy = (cycy + xofset) * scale;
-            yal1 = (yal1 + yofset) * scale;
-            System.Drawing.PointF corner3 = new System.Drawing.PointF(cycy, yal1);
-            cycy = (float)(1000 * Math.Cos(incl_x) - 0 * Math.Cos(incl_x));
-            yal1 = (float)(1000 * Math.Sin(incl_y) + 0 * Math.Sin(incl_y));
-            cycy = (cycy + xofset) * scale;
-            yal1 = (yal1 + yofset) * scale;
-            System.Drawing.PointF corner4 = new System.Drawing.PointF(cycy, yal1);
+            x1 = 0;
+            y1 = 0;
+            x1 = (x1 + xofset) * scale;
+            y1 = (y1 + yofset) * scale;
+            System.Drawing.PointF corner1 = new System.Drawing.PointF(x1, y1);
+            x1 = (float)(0 * Math.Cos(incl_x) - 1000 * Math.Cos(incl_x));
+            y1 = (float)(0 * Math.Sin(incl_y) + 1000 * Math.Sin(incl_y));
+            x1 = (x1 + xofset) * scale;
+            y1 = (y1 + yofset) * scale;
+            System.Drawing.PointF corner2 = new System.Drawing.PointF(x1, y1);
+            x1 = (float)(1000 * Math.Cos(incl_x) - 1000 * Math.Cos(incl_x));
+            y1 = (float)(1000 * Math.Sin(incl_y) + 1000 * Math.Sin(incl_y));
+            x1 = (x1 + xofset) * scale;
+            y1 = (y1 + yofset) * scale;
+            System.Drawing.PointF corner3 = new System.Drawing.PointF(x1, y1);
+            x1 = (float)(1000 * Math.Cos(incl_x) - 0 * Math.Cos(incl_x));
+            y1 = (float)(1000 * Math.Sin(incl_y) + 0 * Math.Sin(incl_y));
+            x1 = (x1 + xofset) * scale;
+            y1 = (y1 + yofset) * scale;
+            System.Drawing.PointF corner4 = new System.Drawing.PointF(x1, y1);
 
             System.Drawing.PointF[] curvePoints = {
                                           corner1,
@@ -992,128 +992,128 @@ namespace GtoMove
             if (view3d_flag)
             {
                 e.Graphics.FillPolygon(GrayBrush, curvePoints);
-                haha = 0;
+                i = 0;
                 do
                 {
-                    cycy = (float)(0 * Math.Cos(incl_x) - haha * Math.Cos(incl_x));
-                    cycy = (cycy + xofset) * scale;
-                    xal1 = (float)(1000 * Math.Cos(incl_x) - haha * Math.Cos(incl_x));
-                    xal1 = (xal1 + xofset) * scale;
+                    x1 = (float)(0 * Math.Cos(incl_x) - i * Math.Cos(incl_x));
+                    x1 = (x1 + xofset) * scale;
+                    x3 = (float)(1000 * Math.Cos(incl_x) - i * Math.Cos(incl_x));
+                    x3 = (x3 + xofset) * scale;
                     //
-                    yal1 = (float)(0 * Math.Sin(incl_y) + haha * Math.Sin(incl_y));
-                    yal1 = (yal1 + yofset) * scale;
-                    yal2 = (float)(1000 * Math.Sin(incl_y) + haha * Math.Sin(incl_y));
-                    yal2 = (yal2 + yofset) * scale;
-                    e.Graphics.DrawLine(pen_darkgray, cycy,
-                                        yal1,
-                                        xal1,
-                                        yal2);
+                    y1 = (float)(0 * Math.Sin(incl_y) + i * Math.Sin(incl_y));
+                    y1 = (y1 + yofset) * scale;
+                    y2 = (float)(1000 * Math.Sin(incl_y) + i * Math.Sin(incl_y));
+                    y2 = (y2 + yofset) * scale;
+                    e.Graphics.DrawLine(pen_darkgray, x1,
+                                        y1,
+                                        x3,
+                                        y2);
                     //
-                    cycy = (float)(haha * Math.Cos(incl_x) - 0 * Math.Cos(incl_x));
-                    cycy = (cycy + xofset) * scale;
-                    xal1 = (float)(haha * Math.Cos(incl_x) - 1000 * Math.Cos(incl_x));
-                    xal1 = (xal1 + xofset) * scale;
+                    x1 = (float)(i * Math.Cos(incl_x) - 0 * Math.Cos(incl_x));
+                    x1 = (x1 + xofset) * scale;
+                    x3 = (float)(i * Math.Cos(incl_x) - 1000 * Math.Cos(incl_x));
+                    x3 = (x3 + xofset) * scale;
                     //
-                    yal1 = (float)(haha * Math.Sin(incl_y) + 0 * Math.Sin(incl_y));
-                    yal1 = (yal1 + yofset) * scale;
-                    yal2 = (float)(haha * Math.Sin(incl_y) + 1000 * Math.Sin(incl_y));
-                    yal2 = (yal2 + yofset) * scale;
-                    e.Graphics.DrawLine(pen_darkgray, cycy,
-                                        yal1,
-                                        xal1,
-                                        yal2);
-                    haha += 5;
-                } while (haha < 1000);
-                haha = 0;
+                    y1 = (float)(i * Math.Sin(incl_y) + 0 * Math.Sin(incl_y));
+                    y1 = (y1 + yofset) * scale;
+                    y2 = (float)(i * Math.Sin(incl_y) + 1000 * Math.Sin(incl_y));
+                    y2 = (y2 + yofset) * scale;
+                    e.Graphics.DrawLine(pen_darkgray, x1,
+                                        y1,
+                                        x3,
+                                        y2);
+                    i += 5;
+                } while (i < 1000);
+                i = 0;
                 do
                 {
-                    cycy = (float)(0 * Math.Cos(incl_x) - haha * Math.Cos(incl_x));
-                    cycy = (cycy + xofset) * scale;
-                    xal1 = (float)(1000 * Math.Cos(incl_x) - haha * Math.Cos(incl_x));
-                    xal1 = (xal1 + xofset) * scale;
+                    x1 = (float)(0 * Math.Cos(incl_x) - i * Math.Cos(incl_x));
+                    x1 = (x1 + xofset) * scale;
+                    x3 = (float)(1000 * Math.Cos(incl_x) - i * Math.Cos(incl_x));
+                    x3 = (x3 + xofset) * scale;
                     //
-                    yal1 = (float)(0 * Math.Sin(incl_y) + haha * Math.Sin(incl_y));
-                    yal1 = (yal1 + yofset) * scale;
-                    yal2 = (float)(1000 * Math.Sin(incl_y) + haha * Math.Sin(incl_y));
-                    yal2 = (yal2 + yofset) * scale;
-                    e.Graphics.DrawLine(pen_white, cycy,
-                                        yal1,
-                                        xal1,
-                                        yal2);
+                    y1 = (float)(0 * Math.Sin(incl_y) + i * Math.Sin(incl_y));
+                    y1 = (y1 + yofset) * scale;
+                    y2 = (float)(1000 * Math.Sin(incl_y) + i * Math.Sin(incl_y));
+                    y2 = (y2 + yofset) * scale;
+                    e.Graphics.DrawLine(pen_white, x1,
+                                        y1,
+                                        x3,
+                                        y2);
                     //
-                    cycy = (float)(haha * Math.Cos(incl_x) - 0 * Math.Cos(incl_x));
-                    cycy = (cycy + xofset) * scale;
-                    xal1 = (float)(haha * Math.Cos(incl_x) - 1000 * Math.Cos(incl_x));
-                    xal1 = (xal1 + xofset) * scale;
+                    x1 = (float)(i * Math.Cos(incl_x) - 0 * Math.Cos(incl_x));
+                    x1 = (x1 + xofset) * scale;
+                    x3 = (float)(i * Math.Cos(incl_x) - 1000 * Math.Cos(incl_x));
+                    x3 = (x3 + xofset) * scale;
                     //
-                    yal1 = (float)(haha * Math.Sin(incl_y) + 0 * Math.Sin(incl_y));
-                    yal1 = (yal1 + yofset) * scale;
-                    yal2 = (float)(haha * Math.Sin(incl_y) + 1000 * Math.Sin(incl_y));
-                    yal2 = (yal2 + yofset) * scale;
-                    e.Graphics.DrawLine(pen_white, cycy,
-                                        yal1,
-                                        xal1,
-                                        yal2);
-                    haha += 10;
-                } while (haha < 1000);
+                    y1 = (float)(i * Math.Sin(incl_y) + 0 * Math.Sin(incl_y));
+                    y1 = (y1 + yofset) * scale;
+                    y2 = (float)(i * Math.Sin(incl_y) + 1000 * Math.Sin(incl_y));
+                    y2 = (y2 + yofset) * scale;
+                    e.Graphics.DrawLine(pen_white, x1,
+                                        y1,
+                                        x3,
+                                        y2);
+                    i += 10;
+                } while (i < 1000);
             }
             else
             {
-                cycy = 0;
-                yal1 = 0;
-                cycy = (cycy + xofset) * scale;
-                yal1 = (yal1 + yofset) * scale;
-                xal1 = 1000 * scale;
-                yal2 = 1000 * scale;
-                e.Graphics.FillRectangle(this.GrayBrush, cycy, yal1, xal1, yal2);
+                x1 = 0;
+                y1 = 0;
+                x1 = (x1 + xofset) * scale;
+                y1 = (y1 + yofset) * scale;
+                x3 = 1000 * scale;
+                y2 = 1000 * scale;
+                e.Graphics.FillRectangle(this.GrayBrush, x1, y1, x3, y2);
                 //
-                cycy = 0;
-                xal1 = 1000;
-                yal3 = 0;
-                yal4 = 1000;
-                cycy = (cycy + xofset) * scale;
-                xal1 = (xal1 + xofset) * scale;
-                yal3 = (yal3 + yofset) * scale;
-                yal4 = (yal4 + yofset) * scale;
-                haha = 0;
+                x1 = 0;
+                x3 = 1000;
+                y3 = 0;
+                y4 = 1000;
+                x1 = (x1 + xofset) * scale;
+                x3 = (x3 + xofset) * scale;
+                y3 = (y3 + yofset) * scale;
+                y4 = (y4 + yofset) * scale;
+                i = 0;
                 do
                 {
-                    xal2 = (haha + xofset) * scale;
-                    yal1 = (haha + yofset) * scale;
-                    e.Graphics.DrawLine(pen_darkgray, cycy,
-                                        yal1,
-                                        xal1,
-                                        yal1);
-                    e.Graphics.DrawLine(pen_darkgray, xal2,
-                                        yal3,
-                                        xal2,
-                                        yal4);
-                    haha += 5;
-                } while (haha < 1000);
+                    x2 = (i + xofset) * scale;
+                    y1 = (i + yofset) * scale;
+                    e.Graphics.DrawLine(pen_darkgray, x1,
+                                        y1,
+                                        x3,
+                                        y1);
+                    e.Graphics.DrawLine(pen_darkgray, x2,
+                                        y3,
+                                        x2,
+                                        y4);
+                    i += 5;
+                } while (i < 1000);
                 //
-                cycy = 0;
-                xal1 = 1000;
-                yal3 = 0;
-                yal4 = 1000;
-                cycy = (cycy + xofset) * scale;
-                xal1 = (xal1 + xofset) * scale;
-                yal3 = (yal3 + yofset) * scale;
-                yal4 = (yal4 + yofset) * scale;
-                haha = 0;
+                x1 = 0;
+                x3 = 1000;
+                y3 = 0;
+                y4 = 1000;
+                x1 = (x1 + xofset) * scale;
+                x3 = (x3 + xofset) * scale;
+                y3 = (y3 + yofset) * scale;
+                y4 = (y4 + yofset) * scale;
+                i = 0;
                 do
                 {
-                    xal2 = (haha + xofset) * scale;
-                    yal1 = (haha + yofset) * scale;
-                    e.Graphics.DrawLine(pen_white, cycy,
-                                    yal1,
-                                    xal1,
-                                    yal1);
-                    e.Graphics.DrawLine(pen_white, xal2,
-                                    yal3,
-                                    xal2,
-                                    yal4);
-                    haha += 10;
-                } while (haha < 1000);
+                    x2 = (i + xofset) * scale;
+                    y1 = (i + yofset) * scale;
+                    e.Graphics.DrawLine(pen_white, x1,
+                                    y1,
+                                    x3,
+                                    y1);
+                    e.Graphics.DrawLine(pen_white, x2,
+                                    y3,
+                                    x2,
+                                    y4);
+                    i += 10;
+                } while (i < 1000);
             }
             Font arialFont = new Font("Arial", 10);
             e.Graphics.DrawString("Y", arialFont,
@@ -1131,70 +1131,70 @@ namespace GtoMove
             arialFont.Dispose();
             if (objlines.Count != 0)
             {
-                haha = 0;
+                i = 0;
                 do
                 {
                     if (view3d_flag)
                     {
                         //3D view
-                        cycy = (float)((objlines[haha].StartX + tmpxofs) * Math.Cos(incl_x) - (objlines[haha].StartY + tmpyofs) * Math.Cos(incl_x));
-                        xal2 = (float)((objlines[haha].EndX + tmpxofs) * Math.Cos(incl_x) - (objlines[haha].EndY + tmpyofs) * Math.Cos(incl_x));
-                        yal1 = (float)((objlines[haha].StartX + tmpxofs) * Math.Sin(incl_y) + (objlines[haha].StartY + tmpyofs) * Math.Sin(incl_y))
-                            - (float)(objlines[haha].StartZ * Math.Cos(incl_z));
-                        yal2 = (float)((objlines[haha].EndX + tmpxofs) * Math.Sin(incl_y) + (objlines[haha].EndY + tmpyofs) * Math.Sin(incl_y))
-                            - (float)(objlines[haha].EndZ * Math.Cos(incl_z));
-                        yal3 = (float)((objlines[haha].StartX + tmpxofs) * Math.Sin(incl_y) + (objlines[haha].StartY + tmpyofs) * Math.Sin(incl_y));
-                        yal4 = (float)((objlines[haha].EndX + tmpxofs) * Math.Sin(incl_y) + (objlines[haha].EndY + tmpyofs) * Math.Sin(incl_y));
-                        yal3 = (yal3 + yofset) * scale;
-                        yal4 = (yal4 + yofset) * scale;
+                        x1 = (float)((objlines[i].StartX + tmpxofs) * Math.Cos(incl_x) - (objlines[i].StartY + tmpyofs) * Math.Cos(incl_x));
+                        x2 = (float)((objlines[i].EndX + tmpxofs) * Math.Cos(incl_x) - (objlines[i].EndY + tmpyofs) * Math.Cos(incl_x));
+                        y1 = (float)((objlines[i].StartX + tmpxofs) * Math.Sin(incl_y) + (objlines[i].StartY + tmpyofs) * Math.Sin(incl_y))
+                            - (float)(objlines[i].StartZ * Math.Cos(incl_z));
+                        y2 = (float)((objlines[i].EndX + tmpxofs) * Math.Sin(incl_y) + (objlines[i].EndY + tmpyofs) * Math.Sin(incl_y))
+                            - (float)(objlines[i].EndZ * Math.Cos(incl_z));
+                        y3 = (float)((objlines[i].StartX + tmpxofs) * Math.Sin(incl_y) + (objlines[i].StartY + tmpyofs) * Math.Sin(incl_y));
+                        y4 = (float)((objlines[i].EndX + tmpxofs) * Math.Sin(incl_y) + (objlines[i].EndY + tmpyofs) * Math.Sin(incl_y));
+                        y3 = (y3 + yofset) * scale;
+                        y4 = (y4 + yofset) * scale;
                         //
-                        cycy = (cycy + xofset) * scale;
-                        yal1 = (yal1 + yofset) * scale;
-                        xal2 = (xal2 + xofset) * scale;
-                        yal2 = (yal2 + yofset) * scale;
+                        x1 = (x1 + xofset) * scale;
+                        y1 = (y1 + yofset) * scale;
+                        x2 = (x2 + xofset) * scale;
+                        y2 = (y2 + yofset) * scale;
                     }
                     else
                     {
-                        cycy = (objlines[haha].StartX + tmpxofs + xofset) * scale;
-                        xal2 = (objlines[haha].EndX + tmpxofs + xofset) * scale;
-                        yal1 = (objlines[haha].StartY + tmpyofs + yofset) * scale;
-                        yal2 = (objlines[haha].EndY + tmpyofs + yofset) * scale;
+                        x1 = (objlines[i].StartX + tmpxofs + xofset) * scale;
+                        x2 = (objlines[i].EndX + tmpxofs + xofset) * scale;
+                        y1 = (objlines[i].StartY + tmpyofs + yofset) * scale;
+                        y2 = (objlines[i].EndY + tmpyofs + yofset) * scale;
                     }
-                    int inside_detal = 0;
-                    if (objlines[haha].EndZ > objlines[haha].StartZ)
+                    int inside_detail = 0;
+                    if (objlines[i].EndZ > objlines[i].StartZ)
                     {
-                        if (objlines[haha].EndZ < 0)
+                        if (objlines[i].EndZ < 0)
                         {
-                            inside_detal = 1;
+                            inside_detail = 1;
                         }
                     }
                     else
                     {
-                        if (objlines[haha].StartZ < 0)
+                        if (objlines[i].StartZ < 0)
                         {
-                            inside_detal = 1;
+                            inside_detail = 1;
                         }
                     }
-                    if (inside_detal == 1)
+                    if (inside_detail == 1)
                     {
-                        napeli++;
-                        e.Graphics.DrawLine(pen_inside_detail, cycy, yal1, xal2, yal2);
+                        inside_count++;
+                        e.Graphics.DrawLine(pen_inside_detail, x1, y1, x2, y2);
                         if (view3d_flag)
                         {
                             if (view_tool_dir_flag)
                             {
-                                if (napeli < 2)
+                                if (inside_count < 2)
                                 {
-                                    e.Graphics.DrawLine(pen_inside_detail2, cycy, yal3, xal2, yal4);
+                                    e.Graphics.DrawLine(pen_inside_detail2, x1, y3, x2, y4);
                                 }
                                 else
                                 {
-                                    e.Graphics.DrawLine(pen_inside_detail1, cycy, yal3, xal2, yal4);
+                                    e.Graphics.DrawLine(pen_inside_detail1, x1, y3, x2, y4);
                                 }
                             }
                             else
                             {
-                                e.Graphics.DrawLine(pen_inside_detail, cycy, yal3, xal2, yal4);
+                                e.Graphics.DrawLine(pen_inside_detail, x1, y3, x2, y4);
                             }
                         }
                     }
@@ -1202,11 +1202,11 @@ namespace GtoMove
                     {
                         if (view_tool_dir_flag_upon)
                         {
-                            e.Graphics.DrawLine(pen_above_detail, cycy, yal1, xal2, yal2);
+                            e.Graphics.DrawLine(pen_above_detail, x1, y1, x2, y2);
                         }
                     }
-                    haha++;
-                } while (haha < objlines.Count);
+                    i++;
+                } while (i < objlines.Count);
             }
         }
 
@@ -1234,69 +1234,69 @@ namespace GtoMove
             float maxy = 0.0f;
             if (objlines.Count > 2)
             {
-                int index_premet = 2;
+                int index = 2;
                 do
                 {
-                    if (index_premet == 2)
+                    if (index == 2)
                     {
-                        if(objlines[index_premet].StartX > objlines[index_premet].EndX)
+                        if(objlines[index].StartX > objlines[index].EndX)
                         {
-                            minx = objlines[index_premet].EndX;
-                            maxx = objlines[index_premet].StartX;
+                            minx = objlines[index].EndX;
+                            maxx = objlines[index].StartX;
                         }
                         else
                         {
-                            minx = objlines[index_premet].StartX;
-                            maxx = objlines[index_premet].EndX;
+                            minx = objlines[index].StartX;
+                            maxx = objlines[index].EndX;
                         }
-                        if (objlines[index_premet].StartY > objlines[index_premet].EndY)
+                        if (objlines[index].StartY > objlines[index].EndY)
                         {
-                            miny = objlines[index_premet].EndY;
-                            maxy = objlines[index_premet].StartY;
+                            miny = objlines[index].EndY;
+                            maxy = objlines[index].StartY;
                         }
                         else
                         {
-                            miny = objlines[index_premet].StartY;
-                            maxy = objlines[index_premet].EndY;
+                            miny = objlines[index].StartY;
+                            maxy = objlines[index].EndY;
                         }
                     }
                     else
                     {
-                        if (objlines[index_premet].StartX < minx)
+                        if (objlines[index].StartX < minx)
                         {
-                            minx = objlines[index_premet].StartX;
+                            minx = objlines[index].StartX;
                         }
-                        if (objlines[index_premet].EndX < minx)
+                        if (objlines[index].EndX < minx)
                         {
-                            minx = objlines[index_premet].EndX;
+                            minx = objlines[index].EndX;
                         }
-                        if (objlines[index_premet].StartX > maxx)
+                        if (objlines[index].StartX > maxx)
                         {
-                            maxx = objlines[index_premet].StartX;
+                            maxx = objlines[index].StartX;
                         }
-                        if (objlines[index_premet].EndX > maxx)
+                        if (objlines[index].EndX > maxx)
                         {
-                            maxx = objlines[index_premet].EndX;
+                            maxx = objlines[index].EndX;
                         }
-                        if (objlines[index_premet].StartY < miny)
+                        if (objlines[index].StartY < miny)
                         {
-                            miny = objlines[index_premet].StartY;
+                            miny = objlines[index].StartY;
                         }
-                        if (objlines[index_premet].EndY < miny)
+                        if (objlines[index].EndY < miny)
                         {
-                            miny = objlines[index_premet].EndY;
+                            miny = objlines[index].EndY;
                         }
-                        if (objlines[index_premet].StartY > maxy)
+                        if (objlines[index].StartY > maxy)
                         {
-                            maxy = objlines[index_premet].StartY;
+                            maxy = objlines[index].StartY;
                         }
-                        if (objlines[index_premet].EndY > maxy)
+                        if (objlines[index].EndY > maxy)
                         {
-                            maxy = objlines[index_premet].EndY;
+                            maxy = objlines[index].EndY;
                         }
                     }
-                    index_premet++;
-                } while (index_premet < objlines.Count);
+                    index++;
+                } while (index < objlines.Count);
                 if (view3d_flag)
                 {
                     float xfloat = (float)(minx * Math.Cos(incl_x) - maxy * Math.Cos(incl_x));
@@ -1372,13 +1372,13 @@ namespace GtoMove
 
         private void GcodePlayBox_MouseWheel(object sender, MouseEventArgs e)
         {
-            int eed;
+            int delta;
             //  reset center up
             float cordx = (e.X - xofset * scale) / scale;
             float cordy = (e.Y - yofset * scale) / scale;
             //
-            eed = e.Delta;
-            if (eed < 0)
+            delta = e.Delta;
+            if (delta < 0)
             {
                 if (scale < 200)
                 {
