@@ -1696,10 +1696,10 @@ namespace GtoMove
             this.GcodePlayBox.Invalidate();
         }
 
-        // export as mash
+        // export as drive file
         private void exportToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
-            save_mash_file();
+            save_drive_file();
         }
 
         // save as
@@ -1713,8 +1713,8 @@ namespace GtoMove
             }
         }
 
-        // save mash file
-        int save_mash_file()
+        // save drive file
+        int save_drive_file()
         {
             if (objlines.Count == 0)
             {
@@ -1883,83 +1883,83 @@ namespace GtoMove
                 fileIn = new BinaryReader(File.Open(fName, FileMode.Open, FileAccess.Read));
                 objlines.Clear();
                 clear_data_grid();
-                int nn1, nn2, nn3, nn4;
-                int a1 = 0;
-                int a2 = 0;
-                int a3 = 0;
+                int cmdbyte, delay, steps_x, steps_y;
+                int pos_x = 0;
+                int pos_y = 0;
+                int pos_z = 0;
                 int quit;
-                float v1 = 0.0f;
-                float v2 = 0.0f;
-                float v3 = 0.0f;
-                float v4 = 0.0f;
+                float last_x = 0.0f;
+                float last_y = 0.0f;
+                float last_z = 0.0f;
+                float last_delay = 0.0f;
                 import_file_bytes = new int[21];
-                int start1 = 0;
+                int started = 0;
                 do
                 {
-                    quit = read_one_byte(fileIn);
+                    quit = read_one_record(fileIn);
                     if (quit == 1)
                     {
-                        nn1 = import_file_bytes[5];
-                        nn2 = import_file_bytes[7];
-                        nn2 <<= 8;
-                        nn2 += import_file_bytes[8];
-                        nn3 = import_file_bytes[9];
-                        nn3 <<= 8;
-                        nn3 += import_file_bytes[10];
-                        nn3 <<= 8;
-                        nn3 += import_file_bytes[11];
-                        nn3 <<= 8;
-                        nn3 += import_file_bytes[12];
-                        nn4 = import_file_bytes[13];
-                        nn4 <<= 8;
-                        nn4 += import_file_bytes[14];
-                        nn4 <<= 8;
-                        nn4 += import_file_bytes[15];
-                        nn4 <<= 8;
-                        nn4 += import_file_bytes[16];
-                        int nn6 = import_file_bytes[17];
-                        nn6 <<= 8;
-                        nn6 += import_file_bytes[18];
-                        nn6 <<= 8;
-                        nn6 += import_file_bytes[19];
-                        nn6 <<= 8;
-                        nn6 += import_file_bytes[20];
-                        if ((nn1 & 1) == 0) // to be sign minus
+                        cmdbyte = import_file_bytes[5];
+                        delay = import_file_bytes[7];
+                        delay <<= 8;
+                        delay += import_file_bytes[8];
+                        steps_x = import_file_bytes[9];
+                        steps_x <<= 8;
+                        steps_x += import_file_bytes[10];
+                        steps_x <<= 8;
+                        steps_x += import_file_bytes[11];
+                        steps_x <<= 8;
+                        steps_x += import_file_bytes[12];
+                        steps_y = import_file_bytes[13];
+                        steps_y <<= 8;
+                        steps_y += import_file_bytes[14];
+                        steps_y <<= 8;
+                        steps_y += import_file_bytes[15];
+                        steps_y <<= 8;
+                        steps_y += import_file_bytes[16];
+                        int steps_z = import_file_bytes[17];
+                        steps_z <<= 8;
+                        steps_z += import_file_bytes[18];
+                        steps_z <<= 8;
+                        steps_z += import_file_bytes[19];
+                        steps_z <<= 8;
+                        steps_z += import_file_bytes[20];
+                        if ((cmdbyte & 1) == 0) // to be sign minus
                         {
-                            nn3 = -nn3;
+                            steps_x = -steps_x;
                         }
-                        if ((nn1 & 2) == 0) // to be sign minus
+                        if ((cmdbyte & 2) == 0) // to be sign minus
                         {
-                            nn4 = -nn4;
+                            steps_y = -steps_y;
                         }
-                        if ((nn1 & 4) == 0) // to be sign minus
+                        if ((cmdbyte & 4) == 0) // to be sign minus
                         {
-                            nn6 = -nn6;
+                            steps_z = -steps_z;
                         }
                         GcodeSegment data_line = new GcodeSegment();
-                        if (start1 == 0)
+                        if (started == 0)
                         {
                             data_line.StartX = 0;
                             data_line.StartY = 0;
                             data_line.StartZ = 0;
-                            data_line.EndX = nn3;
-                            data_line.EndY = nn4;
-                            data_line.EndZ = nn6;
-                            a1 = nn3;
-                            a2 = nn4;
-                            a3 = nn6;
+                            data_line.EndX = steps_x;
+                            data_line.EndY = steps_y;
+                            data_line.EndZ = steps_z;
+                            pos_x = steps_x;
+                            pos_y = steps_y;
+                            pos_z = steps_z;
                         }
                         else
                         {
-                            data_line.StartX = a1;
-                            data_line.StartY = a2;
-                            data_line.StartZ = a3;
-                            a1 = a1 + nn3;
-                            a2 = a2 + nn4;
-                            a3 = a3 + nn6;
-                            data_line.EndX = a1;
-                            data_line.EndY = a2;
-                            data_line.EndZ = a3;
+                            data_line.StartX = pos_x;
+                            data_line.StartY = pos_y;
+                            data_line.StartZ = pos_z;
+                            pos_x = pos_x + steps_x;
+                            pos_y = pos_y + steps_y;
+                            pos_z = pos_z + steps_z;
+                            data_line.EndX = pos_x;
+                            data_line.EndY = pos_y;
+                            data_line.EndZ = pos_z;
                         }
                         data_line.StartX = data_line.StartX / Steps;
                         data_line.StartY = data_line.StartY / Steps;
@@ -1968,48 +1968,48 @@ namespace GtoMove
                         data_line.EndY = data_line.EndY / Steps;
                         data_line.EndZ = data_line.EndZ / Steps;
                         objlines.Add(data_line);
-                        if (start1 != 0)
+                        if (started != 0)
                         {
                             dataGridView.Rows.Add();
                         }
-                        if (v1 != data_line.EndX)
+                        if (last_x != data_line.EndX)
                         {
-                            v1 = data_line.EndX;
+                            last_x = data_line.EndX;
                             if (dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value == null)
                             {
                                 dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = "G01 ";
                             }
-                            dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value + "X" + v1 + " ";
+                            dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value + "X" + last_x + " ";
                         }
-                        if (v2 != data_line.EndY)
+                        if (last_y != data_line.EndY)
                         {
-                            v2 = data_line.EndY;
+                            last_y = data_line.EndY;
                             if (dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value == null)
                             {
                                 dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = "G01 ";
                             }
-                            dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value + "Y" + v2 + " ";
+                            dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value + "Y" + last_y + " ";
                         }
-                        if (v3 != data_line.EndZ)
+                        if (last_z != data_line.EndZ)
                         {
-                            v3 = data_line.EndZ;
+                            last_z = data_line.EndZ;
                             if (dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value == null)
                             {
                                 dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = "G01 ";
                             }
-                            dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value + "Z" + v3 + " ";
+                            dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value + "Z" + last_z + " ";
                         }
-                        if (v4 != nn2)
+                        if (last_delay != delay)
                         {
-                            v4 = nn2;
+                            last_delay = delay;
                             if (dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value == null)
                             {
                                 dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = "G01 ";
                             }
-                            dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value + "F" + v4 + " ";
+                            dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value = dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Value + "F" + last_delay + " ";
                         }
                         dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[0].Value = "N" + (dataGridView.Rows.Count);
-                        start1 = 1;
+                        started = 1;
                     }
                 }
                 while (quit == 1);
@@ -2026,19 +2026,19 @@ namespace GtoMove
         }
 
         // read one record from import file
-        int read_one_byte(BinaryReader fileRead)
+        int read_one_record(BinaryReader fileRead)
         {
-            int cycc = 0;
+            int count = 0;
             while (fileRead.BaseStream.Position < fileRead.BaseStream.Length)
             {
-                import_file_bytes[cycc] = fileRead.ReadByte();
-                cycc++;
-                if (cycc == 21)
+                import_file_bytes[count] = fileRead.ReadByte();
+                count++;
+                if (count == import_file_bytes.Length)
                 {
                     return 1;
                 }
             }
-            if (cycc == 0)
+            if (count == 0)
             {
                 return 2;
             }
