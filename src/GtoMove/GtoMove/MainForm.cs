@@ -33,12 +33,12 @@ namespace GtoMove
         private float tool_sim_posy;
         private float tool_sim_posz;
         private float feed_sim;
-        private float shpindel_sim;
+        private float spindle_sim;
 
         public float depth_per_pass;
 
         private float gcode_feed;
-        private bool gcode_shpind;
+        private bool gcode_spindle;
 
         private float xcp;
         private float ycp;
@@ -83,7 +83,7 @@ namespace GtoMove
 
         private string search_string;
 
-        String PROGRAME_NAME;
+        String PROGRAM_NAME;
 
         void init_datagrid()
         {
@@ -126,7 +126,7 @@ namespace GtoMove
             show_tip_flag = false;
             tmpxofs = 0.0f;
             tmpyofs = 0.0f;
-            PROGRAME_NAME = "G code Editor";
+            PROGRAM_NAME = "G code Editor";
         }
 
         // Keys Use
@@ -613,7 +613,7 @@ namespace GtoMove
                             segment.EndY = options1y[degree + 1];
                             segment.EndZ = tool_sim_posz;
                             segment.feed = gcode_feed;
-                            segment.sphind = gcode_shpind;
+                            segment.spindle = gcode_spindle;
                             objlines.Add(segment);
                             tool_sim_posx = segment.EndX;
                             tool_sim_posy = segment.EndY;
@@ -633,7 +633,7 @@ namespace GtoMove
                             segment.EndY = options2y[degree + 1];
                             segment.EndZ = tool_sim_posz;
                             segment.feed = gcode_feed;
-                            segment.sphind = gcode_shpind;
+                            segment.spindle = gcode_spindle;
                             objlines.Add(segment);
                             tool_sim_posx = segment.EndX;
                             tool_sim_posy = segment.EndY;
@@ -747,7 +747,7 @@ namespace GtoMove
                             segment.EndY = option1y[degree + 1];
                             segment.EndZ = tool_sim_posz;
                             segment.feed = gcode_feed;
-                            segment.sphind = gcode_shpind;
+                            segment.spindle = gcode_spindle;
                             objlines.Add(segment);
                             tool_sim_posx = segment.EndX;
                             tool_sim_posy = segment.EndY;
@@ -767,7 +767,7 @@ namespace GtoMove
                             segment.EndY = option2y[degree + 1];
                             segment.EndZ = tool_sim_posz;
                             segment.feed = gcode_feed;
-                            segment.sphind = gcode_shpind;
+                            segment.spindle = gcode_spindle;
                             objlines.Add(segment);
                             tool_sim_posx = segment.EndX;
                             tool_sim_posy = segment.EndY;
@@ -868,13 +868,13 @@ namespace GtoMove
                 else
                 {
                     index_S_s = -1;
-                    sval = shpindel_sim;
+                    sval = spindle_sim;
                 }
             }
             else
             {
                 index_S_s = -1;
-                sval = shpindel_sim;
+                sval = spindle_sim;
             }
             if (index_F_s != -1)
             {
@@ -921,7 +921,7 @@ namespace GtoMove
             gcodylabel.Text = "Y= " + yy.ToString("0.00") + " [mm]";
             gcodzlabel.Text = "Z= " + zz.ToString("0.00") + " [mm]";
             gcodslabel.Text = "S= " + ss.ToString("0.00") + " ";
-            gcode_shpind = ss != 0;
+            gcode_spindle = ss != 0;
             if (ff != 0)
             {
                 gcode_feed = ff;
@@ -937,7 +937,7 @@ namespace GtoMove
                 segment.StartZ = tool_sim_posz;
                 segment.EndZ = zz;
                 segment.feed = gcode_feed;
-                segment.sphind = gcode_shpind;
+                segment.spindle = gcode_spindle;
                 segment.depth_pass = (int)depth_per_pass;
                 objlines.Add(segment);
             }
@@ -945,7 +945,7 @@ namespace GtoMove
             tool_sim_posy = yy;
             tool_sim_posz = zz;
             feed_sim = ff;
-            shpindel_sim = ss;
+            spindle_sim = ss;
             GcodePlayBox.Invalidate();
         }
 
@@ -1322,7 +1322,7 @@ namespace GtoMove
             public float StartZ;
             public float EndZ;
             public float feed;
-            public bool sphind;
+            public bool spindle;
             public int depth_pass;
         }
 
@@ -1516,7 +1516,7 @@ namespace GtoMove
             tool_sim_posy = 0.0f;
             tool_sim_posz = 0.0f;
             feed_sim = 0.0f;
-            shpindel_sim = 0.0f;
+            spindle_sim = 0.0f;
             xofset = 0;
             yofset = 0;
             scale = 1.0f;
@@ -1570,7 +1570,7 @@ namespace GtoMove
                 dataGridView.CurrentCell = dataGridView[1, 0];
                 int index = this.dataGridView.CurrentCell.RowIndex;
                 float val;
-                float minx_z = 0;
+                float min_z = 0;
                 int indx_z;
                 do
                 {
@@ -1582,9 +1582,9 @@ namespace GtoMove
                     {
                         if(extract_number_from_string(out val, line, indx_z))
                         {
-                            if (val < minx_z)
+                            if (val < min_z)
                             {
-                                minx_z = val;
+                                min_z = val;
                             }
                         }
                     }
@@ -1592,7 +1592,7 @@ namespace GtoMove
                 } while (index < dataGridView.RowCount);
                 lista.Add(temp_dane);
                 float depth = set_max_depth;
-                float how_many_pass_float = minx_z / depth;
+                float how_many_pass_float = min_z / depth;
                 int how_many_pass = (int)how_many_pass_float;
                 if((float)Math.Abs(how_many_pass_float - how_many_pass) != 0)
                 {
@@ -1834,7 +1834,7 @@ namespace GtoMove
                         move_val = 0x02;
                     }
                 }
-                if (objlines[cyc].sphind == false)
+                if (objlines[cyc].spindle == false)
                 {
                     cmdbyte = (byte)(cmdbyte & (byte)0xf7);
                 }
@@ -2063,7 +2063,7 @@ namespace GtoMove
             {
                 tip.Hide(GcodePlayBox);
             }
-            this.Text = PROGRAME_NAME + "  |  " + fName;
+            this.Text = PROGRAM_NAME + "  |  " + fName;
         }
 
         // search for a string in G code	
