@@ -1358,12 +1358,12 @@ namespace GtoMove
                 xofsetbegin = e.X - (int)(xofset * scale);
                 yofsetbegin = e.Y - (int)(yofset * scale);
             }
-            xmouse_rem = (float)((float)(e.X) / scale - xofset);
-            ymouse_rem = (float)((float)(e.Y) / scale - yofset);
+            xmouse_rem = e.X / scale - xofset;
+            ymouse_rem = e.Y / scale - yofset;
             if (!view3d_flag)
             {
-                xcp = (float)((float)(e.X) / scale - xofset);
-                ycp = (float)((float)(e.Y) / scale - yofset);
+                xcp = e.X / scale - xofset;
+                ycp = e.Y / scale - yofset;
                 xxcp = e.X;
                 yycp = e.Y;
             }
@@ -1594,7 +1594,7 @@ namespace GtoMove
                 float depth = set_max_depth;
                 float how_many_pass_float = min_z / depth;
                 int how_many_pass = (int)how_many_pass_float;
-                if((float)Math.Abs(how_many_pass_float - how_many_pass) != 0)
+                if(Math.Abs(how_many_pass_float - how_many_pass) != 0)
                 {
                     how_many_pass = Math.Abs(how_many_pass);
                     how_many_pass++;
@@ -1770,18 +1770,18 @@ namespace GtoMove
                     if (temp < 0)
                     {
                         temp = -temp;
-                        cmdbyte = (byte)(cmdbyte & (byte)0xfb);
+                        cmdbyte = cmdbyte & 0xfb;
                     }
                     else
                     {
-                        cmdbyte = (byte)(cmdbyte | (byte)0x04);
+                        cmdbyte = cmdbyte | 0x04;
                     }
                     temp = objlines[cyc].StartZ;
                     temp_float = objlines[cyc].EndZ;
                     temp = (int)(temp * Steps);
                     temp_float = (int)(temp_float * Steps);
                     temp = temp_float - temp;
-                    dlug_valz = (int)Math.Abs(temp * 1.0f);
+                    dlug_valz = (int)Math.Abs(temp);
                     move_val = 0x03;
                 }
 
@@ -1791,19 +1791,19 @@ namespace GtoMove
                 {
                     if (temp > 0)
                     {
-                        cmdbyte = (byte)(cmdbyte | (byte)0x01);
+                        cmdbyte = cmdbyte | 0x01;
                     }
                     else
                     {
                         temp = -temp;
-                        cmdbyte = (byte)(cmdbyte & (byte)0xfe);
+                        cmdbyte = cmdbyte & 0xfe;
                     }
                     temp = objlines[cyc].StartX;
                     temp_float = objlines[cyc].EndX;
                     temp = (int)(temp * Steps);
                     temp_float = (int)(temp_float * Steps);
                     temp = temp_float - temp;
-                    dlug_valx = (int)Math.Abs(temp * 1.0f);
+                    dlug_valx = (int)Math.Abs(temp);
                     if (dlug_valx != 0)
                     {
                         move_val = 0x02;
@@ -1816,19 +1816,19 @@ namespace GtoMove
                 {
                     if (temp > 0)
                     {
-                        cmdbyte = (byte)(cmdbyte | (byte)0x02);
+                        cmdbyte = cmdbyte | 0x02;
                     }
                     else
                     {
                         temp = -temp;
-                        cmdbyte = (byte)(cmdbyte & (byte)0xfd);
+                        cmdbyte = cmdbyte & 0xfd;
                     }
                     temp = objlines[cyc].StartY;
                     temp_float = objlines[cyc].EndY;
                     temp = (int)(temp * Steps);
                     temp_float = (int)(temp_float * Steps);
                     temp = temp_float - temp;
-                    dlug_valy = (int)Math.Abs(temp * 1.0f);
+                    dlug_valy = (int)Math.Abs(temp);
                     if (dlug_valy != 0)
                     {
                         move_val = 0x02;
@@ -1836,11 +1836,11 @@ namespace GtoMove
                 }
                 if (objlines[cyc].spindle == false)
                 {
-                    cmdbyte = (byte)(cmdbyte & (byte)0xf7);
+                    cmdbyte = cmdbyte & 0xf7;
                 }
                 else
                 {
-                    cmdbyte = (byte)(cmdbyte | (byte)0x08);
+                    cmdbyte = cmdbyte | 0x08;
                 }
                 temp_float = objlines[cyc].feed;
                 temp = Math.Min((1000000.0f - temp_float * Steps * Tpulse) / (temp_float * Steps), 0xFFFF);
